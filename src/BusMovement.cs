@@ -119,6 +119,7 @@ public class BusMovement : MonoBehaviour {
 
 		// Damage budget starts full; DamageMetre.currentDamge is compared against fractions of it.
 		amountOfDamage_Allowed=totalDamage_Allowed;
+		DamageMetre.TotalDamage_Allowed=totalDamage_Allowed;
 
 		snowObject.SetActive(false);
 		rainObject.SetActive(false);

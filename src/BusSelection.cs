@@ -69,7 +69,7 @@ public class BusSelection : MonoBehaviour {
 		}
 
 		if(selectBus){
-			Application.LoadLevel("BusGameScne");
+			Application.LoadLevel("BusGameScene");
 			Resources.UnloadUnusedAssets();
 			selectBus=false;
 		}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PauseMenuUI : MonoBehaviour {
+
+	public static bool pause;
+}

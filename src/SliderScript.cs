@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SliderScript : MonoBehaviour {
+
+	public static bool dontMoveCamera;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UI_Script : MonoBehaviour {
+
+	public static bool increaseHealthShow;
+}
