@@ -58,7 +58,7 @@ public static class Program
 		return g;
 	}
 
-	/// <summary>touch F began|moved|ended X Y, or OBJECT [DX DY] as the scene's UI camera shows it.</summary>
+	/// <summary>touch F began|moved|ended X Y, or OBJECT [DX DY] where it shows on the screen.</summary>
 	static void Touch(string[] w)
 	{
 		TouchPhase phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), w[2], true);
@@ -66,8 +66,7 @@ public static class Program
 		if (float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out x)) {
 			y = Number(w[4]);
 		} else {
-			if (Scenes.uiCamera == null) throw new ArgumentException("this scene has no UI camera: give X Y");
-			Vector3 p = Scenes.uiCamera.WorldToScreenPoint(Find(w[3]).transform.position);
+			Vector3 p = Scenes.ScreenPoint(Find(w[3]));
 			x = p.x + (w.Length > 5 ? Number(w[4]) : 0);
 			y = p.y + (w.Length > 5 ? Number(w[5]) : 0);
 		}

@@ -9,11 +9,24 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-	/// <summary>The camera that shows the loaded scene's on-screen controls, if it has one.</summary>
-	public static Camera uiCamera;
+	/// <summary>
+	/// The heights where the on-screen controls and the two end panels sit, well away from the road
+	/// and from each other, each seen by an orthographic camera of its own: a touch on one panel's
+	/// button is then not a touch on the button of the same name in another.
+	/// </summary>
+	const float UiHeight = 1000, GameOverHeight = 2000, LevelCompleteHeight = 3000;
 
-	/// <summary>The height where on-screen controls sit, well away from the road.</summary>
-	const float UiHeight = 1000;
+	/// <summary>Where OBJECT shows on the screen, through the orthographic camera that sees it.</summary>
+	public static Vector3 ScreenPoint(GameObject g)
+	{
+		foreach (GameObject o in Host.Hierarchy()) {
+			Camera camera = o.GetComponent<Camera>();
+			if (camera == null || !camera.orthographic) continue;
+			Vector3 p = camera.WorldToScreenPoint(g.transform.position);
+			if (p.z > 0 && p.x >= 0 && p.x <= Camera.pixelWidth && p.y >= 0 && p.y <= Camera.pixelHeight) return p;
+		}
+		throw new ArgumentException("no on-screen camera shows " + g.name + ": give X Y");
+	}
 
 	public static void Register()
 	{
@@ -75,27 +88,24 @@ public static class Scenes
 		return Make(name, parent).AddComponent<Text>();
 	}
 
-	static Camera OrthographicCamera(string name)
+	static Camera OrthographicCamera(string name, float height)
 	{
-		Camera camera = Make(name, null, 0, UiHeight, -10).AddComponent<Camera>();
+		Camera camera = Make(name, null, 0, height, -10).AddComponent<Camera>();
 		camera.orthographic = true;
 		return camera;
 	}
 
 	public static void Empty()
 	{
-		uiCamera = null;
 	}
 
 	public static void LoadingScene()
 	{
-		uiCamera = null;
 		Make("Loading", null).AddComponent<LoadingScreen>();
 	}
 
 	public static void LanguageSelection()
 	{
-		uiCamera = null;
 		GameObject screen = Make("LanguageSelection", null);
 		LanguageSelectionScreen script = screen.AddComponent<LanguageSelectionScreen>();
 		script.rememberMeToggle = Make("RememberMe", screen.transform).AddComponent<Toggle>();
@@ -103,7 +113,6 @@ public static class Scenes
 
 	public static void BusSelection()
 	{
-		uiCamera = null;
 		Transform[] buses = new Transform[5];
 		for (int i = 0; i < buses.Length; i++) buses[i] = Make("Bus" + (i + 1), null, -50 * i, 0, 0).transform;
 		Make("BusSelection", null).AddComponent<BusSelection>().Buses = buses;
@@ -140,7 +149,6 @@ public static class Scenes
 
 	public static void BusGameScene()
 	{
-		uiCamera = OrthographicCamera("UICamera");
 
 		Box("Road", "Road", 0, -0.5f, 0, false).GetComponent<BoxCollider>().size = new Vector3(20, 1, 400);
 		BuildBus();
@@ -153,7 +161,7 @@ public static class Scenes
 		GameObject lever = Button("ReverseLever", Make("ReverseHolder", controls.transform, -1.5f, -2.5f, 0).transform, 0, 1.22f, 1, 1, "ReverseButton");
 		Make("ReverseBlink", lever.transform);
 		ControlScript control = controls.AddComponent<ControlScript>();
-		control.camera = uiCamera;
+		control.camera = OrthographicCamera("UICamera", UiHeight);
 		control.gasPad_Sprite = Assets<Sprite>("gasPad", 5);
 		control.gasPad_Sprite_Down = Assets<Sprite>("gasPadDown", 5);
 		control.brakePad_Sprite = Assets<Sprite>("brakePad", 5);
@@ -272,7 +280,7 @@ public static class Scenes
 
 	static void BuildGameOver(GameObject ui, GameObject coins)
 	{
-		GameObject panel = Make("GameOverUI", null, 0, UiHeight, 0);
+		GameObject panel = Make("GameOverUI", null, 0, GameOverHeight, 0);
 		panel.transform.localScale = Vector3.zero;
 		GameObject screen = Make("GameOverScreen", panel.transform);
 		Button("Home", screen.transform, -3, 2, 2, 1.5f).AddComponent<SpriteRenderer>();
@@ -281,7 +289,7 @@ public static class Scenes
 		Label("DamageCost", Make("DamageCostRow", texts.transform).transform);
 		Label("TimeTaken", texts.transform);
 		GameOverUI script = panel.AddComponent<GameOverUI>();
-		script.camera = uiCamera;
+		script.camera = OrthographicCamera("GameOverCamera", GameOverHeight);
 		script.Coins = coins;
 		script.homeBtn_Sprite = Assets<Sprite>("home", 2);
 		script.retryBtn_Sprite = Assets<Sprite>("retry", 2);
@@ -298,13 +306,13 @@ public static class Scenes
 
 	static void BuildLevelComplete(GameObject coins)
 	{
-		GameObject panel = Make("LevelCompleteUI", null, 0, UiHeight, 0);
+		GameObject panel = Make("LevelCompleteUI", null, 0, LevelCompleteHeight, 0);
 		GameObject buttons = Make("Buttons", Make("LevelCompleteScreen", panel.transform).transform);
 		Button("Home", buttons.transform, -4, 0, 2, 1.5f).AddComponent<SpriteRenderer>();
 		Button("PlayAgain", buttons.transform, 0, 0, 2, 1.5f).AddComponent<SpriteRenderer>();
 		Button("NextLevel", buttons.transform, 4, 0, 2, 1.5f).AddComponent<SpriteRenderer>();
 		LevelCompleteUI script = panel.AddComponent<LevelCompleteUI>();
-		script.camera = uiCamera;
+		script.camera = OrthographicCamera("LevelCompleteCamera", LevelCompleteHeight);
 		script.Coins = coins;
 		script.homeBtn_Sprite = Assets<Sprite>("home", 2);
 		script.retryBtn_Sprite = Assets<Sprite>("retry", 2);

@@ -38,10 +38,10 @@ public abstract class GameTest
 
 	protected static T Get<T>(string name) where T : class { return Find(name).GetComponent<T>(); }
 
-	/// <summary>A finger on OBJECT as the scene's UI camera shows it, moved by dx, dy pixels.</summary>
+	/// <summary>A finger on OBJECT where it shows on the screen, moved by dx, dy pixels.</summary>
 	protected static void Touch(int finger, TouchPhase phase, string name, float dx = 0, float dy = 0)
 	{
-		Vector3 p = Scenes.uiCamera.WorldToScreenPoint(Find(name).transform.position);
+		Vector3 p = Scenes.ScreenPoint(Find(name));
 		Host.Touch(finger, phase, new Vector2(p.x + dx, p.y + dy));
 	}
 
