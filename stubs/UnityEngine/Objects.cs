@@ -11,6 +11,8 @@ namespace UnityEngine
 	public class Object
 	{
 		public virtual string name { get; set; }
+
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 
 	public class GameObject : Object
