@@ -125,8 +125,8 @@ public static class Program
 			int depth = 0;
 			for (Transform t = g.transform.parent; t != null; t = t.parent) depth++;
 			string line = new string(' ', depth * 2) + g.name + " at " + g.transform.position;
-			if (g.transform.localScale.x != 1 || g.transform.localScale.y != 1 || g.transform.localScale.z != 1)
-				line += " scale " + g.transform.localScale;
+			string scale = g.transform.localScale.ToString();
+			if (scale != Vector3.one.ToString()) line += " scale " + scale;
 			Text text = g.GetComponent<Text>();
 			if (text != null) line += " text \"" + text.text + "\"";
 			Image image = g.GetComponent<Image>();

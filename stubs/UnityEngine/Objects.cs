@@ -75,10 +75,12 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value)
 		{
+			bool received = false;
 			foreach (Component c in components.ToArray()) {
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null) b.Call(methodName, value);
+				if (b != null && b.Call(methodName, value)) received = true;
 			}
+			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)
@@ -139,7 +141,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a method of this script by name, private too, as Unity's messages do.</summary>
-		internal void Call(string methodName, object value)
+		internal bool Call(string methodName, object value)
 		{
 			BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			for (Type t = GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
@@ -151,9 +153,10 @@ namespace UnityEngine
 					if (value is string && wanted != typeof(string))
 						value = Convert.ChangeType(value, wanted, System.Globalization.CultureInfo.InvariantCulture);
 					Host.Guard(() => m.Invoke(this, count == 1 ? new[] { value } : null));
-					return;
+					return true;
 				}
 			}
+			return false;
 		}
 
 		public void Invoke(string methodName, float time)
