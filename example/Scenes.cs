@@ -149,7 +149,6 @@ public static class Scenes
 
 	public static void BusGameScene()
 	{
-
 		Box("Road", "Road", 0, -0.5f, 0, false).GetComponent<BoxCollider>().size = new Vector3(20, 1, 400);
 		BuildBus();
 
@@ -190,10 +189,9 @@ public static class Scenes
 		GameObject map = Make("CityMap", null, 0, -UiHeight, 0);
 		Make("MapImage", map.transform);
 		Make("BusMarker", map.transform);
-		GameObject mapCamera = Make("MapCamera", null, 0, -UiHeight, -10);
-		mapCamera.AddComponent<Camera>().orthographic = true;
-		mapCamera.AddComponent<AspectRatio_Map>();
-		map.AddComponent<CityMap>().camera_Map = mapCamera.GetComponent<Camera>();
+		Camera mapCamera = OrthographicCamera("MapCamera", -UiHeight);
+		mapCamera.gameObject.AddComponent<AspectRatio_Map>();
+		map.AddComponent<CityMap>().camera_Map = mapCamera;
 
 		GameObject level = Make("Level", null);
 		level.AddComponent<Timer>();
