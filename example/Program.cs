@@ -139,6 +139,7 @@ public static class Program
 			if (renderer != null && renderer.material.mainTexture != null) line += " texture " + renderer.material.mainTexture.name;
 			AudioSource audio = g.GetComponent<AudioSource>();
 			if (audio != null && audio.clip != null) line += " audio " + audio.clip.name + (audio.isPlaying ? " playing" : "");
+			if (audio != null && audio.lastOneShot != null) line += " one-shot " + audio.lastOneShot.name;
 			Console.WriteLine(line);
 		}
 	}

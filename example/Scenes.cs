@@ -238,7 +238,7 @@ public static class Scenes
 		GameObject damage = Make("DamageBody", root.transform, 0, 1, 0);
 		damage.AddComponent<Rigidbody>();
 		damage.AddComponent<BoxCollider>().size = new Vector3(2.6f, 3.1f, 10.1f);
-		damage.AddComponent<DamageOnCollision>();
+		damage.AddComponent<DamageOnCollision>().impactForce = 0.5f;
 
 		GameObject sound = Make("BusSound", root.transform);
 		sound.AddComponent<AudioSource>();

@@ -59,6 +59,7 @@ public class DrivingTests : GameTest
 			Find("DamageBody").SendMessage("OnCollisionEnter", new Collision(Find("Wall")));
 		Host.Frames(1);
 		Assert.Equal(180, DamageMetre.currentDamge, 2);
+		Assert.Equal("impact", Get<AudioSource>("BusSound").lastOneShot.name);
 		Assert.Equal(0.9f, Get<Image>("HealthMeter").fillAmount, 3);
 
 		Find("DamageBody").SendMessage("OnTriggerEnter", Find("Tunnel").collider);
@@ -70,6 +71,7 @@ public class DrivingTests : GameTest
 		Host.Frames(2);
 		Assert.Equal(0, DamageMetre.currentDamge);
 		Assert.True(GameOver.gameOver);
+		Assert.Equal("engineBreakDown", Get<AudioSource>("BusSound").lastOneShot.name);
 	}
 
 	[Fact]
@@ -111,6 +113,7 @@ public class DrivingTests : GameTest
 		Load("BusGameScene", 130);
 		TurnOver();
 		Assert.True(GameOver.gameOver);
+		Assert.Equal("explosion", Get<AudioSource>("BusSound").lastOneShot.name);
 		Assert.Equal(50, PlayerPrefs.GetInt("mountainRide_totalCoinsOfPlayer"));
 		Assert.Equal(Vector3.one, Find("GameOverUI").transform.localScale);
 		Assert.Equal(Vector3.zero, Find("UI").transform.localScale);

@@ -110,4 +110,37 @@ public class RuleTests : GameTest
 		Host.Frames(1);
 		Assert.Equal("busEngineReverse", engine.clip.name);
 	}
+
+	static void HoldBrake()
+	{
+		Touch(1, TouchPhase.Began, "BrakePad");
+		Host.Frames(3);
+	}
+
+	static void LetGoOfBrake()
+	{
+		Touch(1, TouchPhase.Ended, "BrakePad");
+		Host.Frames(2);
+	}
+
+	[Fact]
+	public void BrakeClipPlaysOnceEachTimeBrakingStartsWhileTheBusMoves()
+	{
+		Load("BusGameScene");
+		AudioSource sound = Get<AudioSource>("BusSound");
+		Tap("GasPad");
+		HoldBrake();
+		Assert.Null(sound.lastOneShot);
+		LetGoOfBrake();
+
+		Get<WheelCollider>("WheelRL").rpm = 200;
+		HoldBrake();
+		Assert.Equal("brake", sound.lastOneShot.name);
+		sound.lastOneShot = null;
+		Host.Frames(3);
+		Assert.Null(sound.lastOneShot);
+		LetGoOfBrake();
+		HoldBrake();
+		Assert.Equal("brake", sound.lastOneShot.name);
+	}
 }

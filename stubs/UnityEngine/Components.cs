@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's built-in components (not the real engine). There is no physics,
-// rendering or sound: colliders, wheels and bodies hold the values that the host gives them, and
-// Physics.Raycast tests rays against the boxes of the BoxColliders.
+// rendering or sound: colliders, wheels and bodies hold the values that the host gives them,
+// Physics.Raycast tests rays against the boxes of the BoxColliders, and an AudioSource keeps the
+// clip that PlayOneShot was last given.
 using System;
 
 namespace UnityEngine
@@ -156,10 +157,12 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float pitch = 1;
 		public bool isPlaying { get; private set; }
+		/// <summary>The clip that PlayOneShot was last given; nothing is played.</summary>
+		public AudioClip lastOneShot;
 
 		public void Play() { isPlaying = clip != null; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
 	}
 
 	public class Texture : Object
