@@ -153,7 +153,7 @@ public class BusMovement : MonoBehaviour {
 	
 	private void SetCentreOfMass(){
 
-		rigidbody.centerOfMass = Quaternion.Euler(CentreOfMass.eulerAngles.x , CentreOfMass.eulerAngles.y , CentreOfMass.eulerAngles.z) * CentreOfMass.localPosition;
+		rigidbody.centerOfMass = CentreOfMass.localPosition;
 
 	}
 	
@@ -333,6 +333,9 @@ public class BusMovement : MonoBehaviour {
 					
 					WheelRL.motorTorque=-maxTorque * reverseGearRatio * gasPressure;
 					WheelRR.motorTorque=-maxTorque * reverseGearRatio * gasPressure;
+				}else{
+					WheelRL.motorTorque=0;
+					WheelRR.motorTorque=0;
 				}
 				
 				

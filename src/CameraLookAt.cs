@@ -78,6 +78,7 @@ public class CameraLookAt : MonoBehaviour {
 			}
 			else if(TouchCount == 2)
 			{
+				deltaChange_X = 0;
 				for(int i = 0; i < TouchCount; i++)
 				{
 					if(myTouch[i].phase == TouchPhase.Began)
@@ -91,7 +92,7 @@ public class CameraLookAt : MonoBehaviour {
 						Initial_VectorMagnitude = (InitialScrollVector[0] - InitialScrollVector[1]).magnitude;
 						Current_VectorMagnitude = Initial_VectorMagnitude;
 					}
-					else if(myTouch[i].phase == TouchPhase.Moved && myTouch[i].fingerId == 1)
+					else if(myTouch[i].phase == TouchPhase.Moved)
 					{
 						Vector3 Point = camera.ScreenToWorldPoint(new Vector3(myTouch[i].position.x, myTouch[i].position.y, 12));
 						CurrentScrollVector[i] = Point;
@@ -178,6 +179,7 @@ public class CameraLookAt : MonoBehaviour {
 		
 		cameraParent.eulerAngles = resetRotation;
 		camera.fieldOfView = 60;
+		fieldOfView = camera.fieldOfView;
 		deltaChange_X = 0;
 		deltaChange_Y = 0;
 		height_Y = DefaultHeight;

@@ -56,7 +56,8 @@ public class CoinsScript : MonoBehaviour {
 			bus_Script = Bus.gameObject.GetComponent<BusMovement>();
 		} 
 		catch (System.Exception) {
-			DetectBus ();
+			// The bus may not be spawned yet, so the lookup is tried again later.
+			Invoke("DetectBus", 0);
 		}
 	}
 	

@@ -58,6 +58,7 @@ public class ControlScript : MonoBehaviour {
 	Transform brakePad;
 
 	private int reverseButton_FingerID;
+	private int gasPad_FingerID;
 
 	private GameObject steeringWheel;
 
@@ -165,6 +166,11 @@ public class ControlScript : MonoBehaviour {
 	void ControlDetection(Touch myTouch){
 		// Controls ignore touches after game over or level completion.
 		if(!GameOver.gameOver && !LevelComplete.levelCompleted){
+			// The gas finger lets go of the pad even where it lifts off the pad.
+			if(myTouch.fingerId == gasPad_FingerID && myTouch.phase == TouchPhase.Ended){
+				BusMovement.accelerate = false;
+				gasPad.GetComponent<SpriteRenderer>().sprite = gasPad_Sprite[BusSelection.BusIndex];
+			}
 			Ray myRay = camera.ScreenPointToRay(myTouch.position);
 			RaycastHit Hit;
 			if(Physics.Raycast(myRay, out Hit, Mathf.Infinity))
@@ -273,6 +279,7 @@ public class ControlScript : MonoBehaviour {
 		if(myTouch.phase == TouchPhase.Began || myTouch.phase == TouchPhase.Moved || myTouch.phase == TouchPhase.Stationary)
 		{
 			BusMovement.accelerate = true;
+			gasPad_FingerID = myTouch.fingerId;
 
 			FirstTouchDetected = true;
 
@@ -326,7 +333,8 @@ public class ControlScript : MonoBehaviour {
 		{
 			Vector3 Point = camera.ScreenToWorldPoint(myTouch.position);
 			Point = new Vector3(Point.x, Point.y, reverseButton.position.z);
-			reverseButton.position = new Vector3(reverseButton.position.x, Point.y, reverseButton.position.z);
+			if(myTouch.fingerId == reverseButton_FingerID)
+				reverseButton.position = new Vector3(reverseButton.position.x, Point.y, reverseButton.position.z);
 		}
 		else
 		{

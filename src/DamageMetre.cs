@@ -59,6 +59,7 @@ public class DamageMetre : MonoBehaviour {
 			else
 			{
 				currentDamge=0;
+				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 0;
 			}
 		}
 		else
@@ -72,6 +73,7 @@ public class DamageMetre : MonoBehaviour {
 			else
 			{
 				currentDamge=0;
+				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 0;
 			}
 		}
 		

@@ -8,6 +8,7 @@ public class GarageDetector : MonoBehaviour
     void Start()
     {
         enableRepair = false;
+        ColliderValue = 0;
     }
 
     // Update is called once per frame

@@ -41,11 +41,27 @@ public class DrivingTests : GameTest
 		Touch(0, TouchPhase.Began, "GasPad");
 		Host.Frames(2);
 		Assert.True(rear.motorTorque < 0);
+		rear.rpm = -200;
+		Host.Frames(1);
+		Assert.Equal(0, rear.motorTorque);
 
 		rear.rpm = 300;
 		Host.Frames(1);
 		Assert.Equal(Mathf.Round(6.28f * 0.55f * 300 * 60 / 1000), BusMovement.CarSpeed);
 		Assert.Equal(1, Get<BusMovement>("Bus").gearIndex);
+
+		// The lever stays under its own finger while another presses gas, and the gas finger lets
+		// go of the pad where it lifts off it.
+		Touch(0, TouchPhase.Ended, "GasPad");
+		Host.Frames(1);
+		Touch(3, TouchPhase.Began, "ReverseLever");
+		Host.Frames(1);
+		Touch(0, TouchPhase.Began, "GasPad");
+		Host.Frames(1);
+		Assert.Equal(-1.22f, Find("ReverseLever").transform.localPosition.y, 2);
+		Touch(0, TouchPhase.Ended, "GasPad", -400, 0);
+		Host.Frames(1);
+		Assert.False(BusMovement.accelerate);
 	}
 
 	[Fact]
@@ -140,7 +156,12 @@ public class DrivingTests : GameTest
 	{
 		LevelSelection.levelIndex = 2;
 		PlayerPrefs.SetInt("mountainRide_totalCoinsOfPlayer", 1000);
-		Load("BusGameScene");
+		// The bus shows up a frame after the scene starts, as one spawned at runtime does.
+		Application.LoadLevel("BusGameScene");
+		Find("Bus").tag = "Untagged";
+		Host.Frames(1);
+		Find("Bus").tag = "Bus";
+		Host.Frames(1);
 		for (int i = 0; i < 20; i++)
 			Find("DamageBody").SendMessage("OnCollisionEnter", new Collision(Find("Wall")));
 		Find("Finish").SendMessage("OnTriggerEnter", Find("Bus").collider);
@@ -166,9 +187,10 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void MapMarkerFollowsTheBusAndTheMapIsSquare()
+	public void MapMarkerAndCentreOfMassFollowTheBusAndTheMapIsSquare()
 	{
 		Load("BusGameScene");
+		Find("CentreOfMass").transform.localPosition = new Vector3(0, -0.5f, 1);
 		Find("Bus").transform.position = new Vector3(250, 1, -400);
 		Find("Bus").transform.eulerAngles = new Vector3(0, 30, 0);
 		Host.Frames(1);
@@ -176,20 +198,27 @@ public class DrivingTests : GameTest
 		Assert.Equal(2.5f, marker.localPosition.x, 3);
 		Assert.Equal(-4, marker.localPosition.y, 3);
 		Assert.Equal(330, marker.localEulerAngles.z, 2);
+		Assert.Equal(new Vector3(0, -0.5f, 1), Get<Rigidbody>("Bus").centerOfMass);
 		Assert.Equal(1, Get<Camera>("MapCamera").aspect);
 	}
 
-	[Fact]
-	public void RepairIsEnabledOnlyInsideBothGarageTriggers()
+	static void EnterBothGarages()
 	{
 		Load("BusGameScene");
 		Find("Bus").SendMessage("OnTriggerEnter", Find("Garage1").collider);
 		Find("Bus").SendMessage("OnTriggerEnter", Find("Garage2").collider);
 		Host.Frames(1);
 		Assert.True(GarageDetector.enableRepair);
+	}
+
+	[Fact]
+	public void RepairIsEnabledOnlyInsideBothGarageTriggers()
+	{
+		EnterBothGarages();
 		Find("Bus").SendMessage("OnTriggerExit", Find("Garage1").collider);
 		Host.Frames(1);
 		Assert.False(GarageDetector.enableRepair);
+		EnterBothGarages();
 	}
 
 	[Fact]

@@ -22,7 +22,6 @@ public abstract class GameTest
 		Advertisement.lastShown = null;
 		LevelSelection.levelIndex = 0;
 		UI_Script.increaseHealthShow = false;
-		GarageDetector.ColliderValue = 0;
 		ControlScript.TotalWheelRotated = 0;
 		CPReset.maxAds = 0;
 		LeanLocalization.Instance.SetLanguage("English");

@@ -87,7 +87,13 @@ public class MenuTests : GameTest
 		Host.Touch(0, TouchPhase.Moved, new Vector2(690, 580));
 		Host.Frames(1);
 		Assert.Equal(1, camera.transform.position.y, 2);
-		Host.Touch(0, TouchPhase.Ended, new Vector2(690, 580));
+		Host.Touch(0, TouchPhase.Moved, new Vector2(740, 580));
+		Host.Frames(1);
+		Host.Touch(1, TouchPhase.Began, new Vector2(800, 580));
+		Host.Frames(2);
+		Assert.Equal(20, holder.eulerAngles.y, 2);
+		Host.Touch(0, TouchPhase.Ended, new Vector2(740, 580));
+		Host.Touch(1, TouchPhase.Ended, new Vector2(800, 580));
 		Host.Frames(1);
 
 		Host.Touch(0, TouchPhase.Began, new Vector2(600, 360));
