@@ -40,7 +40,7 @@ public class BusMovement : MonoBehaviour {
 	private float reverseGearRatio=4;
 	public float maxRPM = 550;
 	private float lowestSpeedSteerAngle;
-	private float hightSpeedSteerAngle;
+	private float highSpeedSteerAngle;
 	public float gasPressure = 0.2f;
 	private float brakePressure=2;
 	public float maxbrakePressure=2;
@@ -117,7 +117,7 @@ public class BusMovement : MonoBehaviour {
 		// reordering the hierarchy breaks every sound call.
 		OneShotPlay_Script=transform.parent.GetChild(2).GetComponent<OneShotAudioPlay>();
 
-		// Damage budget starts full; DamageMetre.currentDamge is compared against fractions of it.
+		// Damage budget starts full; DamageMetre.currentDamage is compared against fractions of it.
 		amountOfDamage_Allowed=totalDamage_Allowed;
 		DamageMetre.TotalDamage_Allowed=totalDamage_Allowed;
 
@@ -130,7 +130,7 @@ public class BusMovement : MonoBehaviour {
 	private void SetValues(){																	//set initial values of car components
 
 		lowestSpeedSteerAngle=maxSteerAngle;
-		hightSpeedSteerAngle=20;
+		highSpeedSteerAngle=20;
 
 		prevGearIndex=gearIndex;
 
@@ -217,14 +217,14 @@ public class BusMovement : MonoBehaviour {
 
 		// Each flag lets a clip start once when its state is entered; the other two flags are
 		// re-armed so switching back replays the right clip. The plain engine clip plays while
-		// currentDamge is at least 60% of the budget, the faulty clip below that.
-		if(!ControlScript.reverseOn && DamageMetre.currentDamge >= amountOfDamage_Allowed*0.6f && busEngine_Flag && !AudioController.audioMute){
+		// currentDamage is at least 60% of the budget, the faulty clip below that.
+		if(!ControlScript.reverseOn && DamageMetre.currentDamage >= amountOfDamage_Allowed*0.6f && busEngine_Flag && !AudioController.audioMute){
 			audio.clip=busEngine;
 			audio.Play();
 			busEngine_Flag=false;
 			busEngine_reverse_Flag=true;
 			busEngineFaulty_Flag=true;
-		}else if(!ControlScript.reverseOn && DamageMetre.currentDamge < amountOfDamage_Allowed*0.6f && busEngineFaulty_Flag && !AudioController.audioMute){
+		}else if(!ControlScript.reverseOn && DamageMetre.currentDamage < amountOfDamage_Allowed*0.6f && busEngineFaulty_Flag && !AudioController.audioMute){
 			audio.clip=busEngineFaulty;
 			audio.Play ();
 			busEngine_Flag=true;
@@ -256,7 +256,7 @@ public class BusMovement : MonoBehaviour {
 		     !WheelRL.isGrounded &&
 		     !WheelRR.isGrounded &&
 		     rigidbody.velocity.magnitude < 1.1f)) ||
-		   (DamageMetre.currentDamge <=0)){
+		   (DamageMetre.currentDamage <=0)){
 
 			if(!WheelFL.isGrounded && 
 			   !WheelFR.isGrounded &&
@@ -273,7 +273,7 @@ public class BusMovement : MonoBehaviour {
 				}
 			}
 
-			if(DamageMetre.currentDamge <=0){
+			if(DamageMetre.currentDamage <=0){
 				if(!GameOver.gameOver)
 					OneShotPlay_Script.engineBreakDown_Func();
 			}
@@ -371,7 +371,7 @@ public class BusMovement : MonoBehaviour {
 		// Not clamped here: Mathf.Lerp clamps the factor to 0..1, so at or above maxSpeed the
 		// high-speed angle is used.
 		float speedFactor= CarSpeed/maxSpeed;
-		float steer= Mathf.Lerp(lowestSpeedSteerAngle, hightSpeedSteerAngle, speedFactor);
+		float steer= Mathf.Lerp(lowestSpeedSteerAngle, highSpeedSteerAngle, speedFactor);
 		return steer;
 	}
 

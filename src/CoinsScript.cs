@@ -13,7 +13,7 @@ public class CoinsScript : MonoBehaviour {
 	GameObject Bus;
 	BusMovement bus_Script;
 	
-	int intermidiateCoinsForAnimation;
+	int intermediateCoinsForAnimation;
 	int totalCoinsOfPlayer; 
 	UnityEngine.UI.Text totalCoinsOfPlayer_Text;
 	
@@ -68,7 +68,7 @@ public class CoinsScript : MonoBehaviour {
 		// ends.
 		if(LevelComplete.levelCompleted && !flag)
 		{
-			DamageCost= (int) (bus_Script.BusDamage_Cost * (1-(DamageMetre.currentDamge/DamageMetre.TotalDamage_Allowed)));
+			DamageCost= (int) (bus_Script.BusDamage_Cost * (1-(DamageMetre.currentDamage/DamageMetre.TotalDamage_Allowed)));
 			totalIncomeOfPlayer = totalIncomeOfLevel[LevelSelection.levelIndex] - DamageCost;
 			
 			// Income is floored at zero, so a completed route never removes coins.

@@ -1,18 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// The bar fill is currentDamge over TotalDamage_Allowed, so a higher currentDamge shows a fuller
+/// The bar fill is currentDamage over TotalDamage_Allowed, so a higher currentDamage shows a fuller
 /// bar.
 /// </summary>
 public class DamageMetre : MonoBehaviour {
 	Transform TopBlink;
 	public static float TotalDamage_Allowed;
-	public static float currentDamge = 5;
+	public static float currentDamage = 5;
 	bool increaseHealthShown =false;
 
 	void  Start()
 	{
-		currentDamge = 200;
+		currentDamage = 200;
 		TopBlink = this.transform.parent.GetChild(2);
 	}
 
@@ -26,7 +26,7 @@ public class DamageMetre : MonoBehaviour {
 			
 			if(!CPReset.oneHealth)
 			{
-				if (currentDamge < 150f && !increaseHealthShown && UnityAdvertisement.GetInstance().IsReadyRewarded()) {
+				if (currentDamage < 150f && !increaseHealthShown && UnityAdvertisement.GetInstance().IsReadyRewarded()) {
 					UI_Script.increaseHealthShow = true;
 					increaseHealthShown = true;
 
@@ -38,7 +38,7 @@ public class DamageMetre : MonoBehaviour {
 		{
 			if(!CPReset.oneHealth)
 			{
-				if(currentDamge < 300f && !increaseHealthShown && UnityAdvertisement.GetInstance().IsReadyRewarded())
+				if(currentDamage < 300f && !increaseHealthShown && UnityAdvertisement.GetInstance().IsReadyRewarded())
 				{
 					UI_Script.increaseHealthShow = true;
 					increaseHealthShown = true;
@@ -52,27 +52,27 @@ public class DamageMetre : MonoBehaviour {
 		
 		if(!TerrainDetector.isHalfLife)
 		{
-			if(currentDamge>0)
+			if(currentDamage>0)
 			{
-				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = currentDamge/TotalDamage_Allowed;
+				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = currentDamage/TotalDamage_Allowed;
 			}
 			else
 			{
-				currentDamge=0;
+				currentDamage=0;
 				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 0;
 			}
 		}
 		else
 		{
-			if(currentDamge>0)
+			if(currentDamage>0)
 			{
 				// In a half-life zone the bar shows half. For example, 300 of 400 allowed fills
 				// 37.5%.
-				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = currentDamge/TotalDamage_Allowed/2f;
+				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = currentDamage/TotalDamage_Allowed/2f;
 			}
 			else
 			{
-				currentDamge=0;
+				currentDamage=0;
 				gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 0;
 			}
 		}

@@ -72,6 +72,6 @@ public class DamageOnCollision : MonoBehaviour {
 		OneShotPlay_Script.ImpactSound(impactForce*2f); 
 
 		// Passes the new value to the meter, which both the bar and the health offer read.
-		DamageMetre.currentDamge = bus_Script.totalDamage_Allowed;
+		DamageMetre.currentDamage = bus_Script.totalDamage_Allowed;
 	}
 }

@@ -74,7 +74,7 @@ public class DrivingTests : GameTest
 		for (int i = 0; i < 20; i++)
 			Find("DamageBody").SendMessage("OnCollisionEnter", new Collision(Find("Wall")));
 		Host.Frames(1);
-		Assert.Equal(180, DamageMetre.currentDamge, 2);
+		Assert.Equal(180, DamageMetre.currentDamage, 2);
 		Assert.Equal("impact", Get<AudioSource>("BusSound").lastOneShot.name);
 		Assert.Equal(0.9f, Get<Image>("HealthMeter").fillAmount, 3);
 
@@ -85,7 +85,7 @@ public class DrivingTests : GameTest
 
 		Find("DamageBody").SendMessage("OnCollisionEnter", new Collision(Find("Water")));
 		Host.Frames(2);
-		Assert.Equal(0, DamageMetre.currentDamge);
+		Assert.Equal(0, DamageMetre.currentDamage);
 		Assert.True(GameOver.gameOver);
 		Assert.Equal("engineBreakDown", Get<AudioSource>("BusSound").lastOneShot.name);
 	}
