@@ -3,7 +3,7 @@ using UnityEngine;
 public class CheckPoints : MonoBehaviour {
 
 
-	UnityEngine.UI.Text cp;
+	UnityEngine.UI.Text checkpointText;
 
 	void Awake () {
 
@@ -12,7 +12,7 @@ public class CheckPoints : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		cp = GameObject.Find ("CheckpointText").GetComponent<UnityEngine.UI.Text>();
+		checkpointText = GameObject.Find ("CheckpointText").GetComponent<UnityEngine.UI.Text>();
 	}
 	
 	// Update is called once per frame
@@ -22,7 +22,7 @@ public class CheckPoints : MonoBehaviour {
 
 	void HideText()
 	{
-		cp.text = string.Empty;
+		checkpointText.text = string.Empty;
 	}
 
 	void OnTriggerEnter(Collider trigger)
@@ -77,17 +77,17 @@ public class CheckPoints : MonoBehaviour {
 				// Matched by substring of the language name. For a language not listed, the text
 				// keeps whatever it held before.
 				if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("English") == true) {
-					cp.text = "Checkpoint Reached";
+					checkpointText.text = "Checkpoint Reached";
 				} else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("French") == true) {
-					cp.text = "Point de contrôle atteint";
+					checkpointText.text = "Point de contrôle atteint";
 				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Italian") == true) {
-					cp.text = "Il checkpoint è raggiunto";
+					checkpointText.text = "Il checkpoint è raggiunto";
 				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("German") == true) {
-					cp.text = "Checkpoint erreicht";
+					checkpointText.text = "Checkpoint erreicht";
 				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Spanish") == true) {
-					cp.text = "Punto de control alcanzado";
+					checkpointText.text = "Punto de control alcanzado";
 				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Portuguese") == true) {
-					cp.text = "Checagem alcançada";
+					checkpointText.text = "Checagem alcançada";
 				}
 
 

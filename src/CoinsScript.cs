@@ -19,7 +19,7 @@ public class CoinsScript : MonoBehaviour {
 	
 	int intermediateCoins;
 	
-	bool flag;
+	bool balanceSettled;
 	int highestIncomeEarn;
 	
 	bool coinsCountOnce = false;
@@ -64,9 +64,9 @@ public class CoinsScript : MonoBehaviour {
 	//-------updating coins of player on level failure/Success---------
 	void Update () {
 		
-		// flag makes the payout happen once, even though Update keeps running after the level
-		// ends.
-		if(LevelComplete.levelCompleted && !flag)
+		// balanceSettled makes the payout happen once, even though Update keeps running after the
+		// level ends.
+		if(LevelComplete.levelCompleted && !balanceSettled)
 		{
 			DamageCost= (int) (bus_Script.BusDamage_Cost * (1-(DamageMetre.currentDamage/DamageMetre.TotalDamage_Allowed)));
 			totalIncomeOfPlayer = totalIncomeOfLevel[LevelSelection.levelIndex] - DamageCost;
@@ -83,9 +83,9 @@ public class CoinsScript : MonoBehaviour {
 				PlayerPrefs.SetInt("mountainRide_highestIncomeEarnOfLevel" + LevelSelection.levelIndex.ToString(),totalIncomeOfPlayer);				
 			}
 			
-			flag = true;
+			balanceSettled = true;
 		}
-		else if(GameOver.gameOver && !flag)
+		else if(GameOver.gameOver && !balanceSettled)
 		{
 			// On failure the full damage cost is deducted, and the balance is floored at zero.
 			DamageCost= bus_Script.BusDamage_Cost;
@@ -96,7 +96,7 @@ public class CoinsScript : MonoBehaviour {
 			
 			PlayerPrefs.SetInt("mountainRide_totalCoinsOfPlayer",totalCoinsOfPlayer);
 			
-			flag = true;
+			balanceSettled = true;
 			totalCoinsOfPlayer_Flag = true;
 			
 		}
