@@ -37,8 +37,8 @@ public class BusPurchaseController : MonoBehaviour {
 		
 		playerCoins=PlayerPrefs.GetInt("mountainRide_totalCoinsOfPlayer");
 
-		// Bus 0 is always unlocked; buses 1–4 cost 600, 1500, 3000 and 5000, and these prices must
-		// match the ones in BuyBus.
+		// Bus 0 is always unlocked; buses 1–4 cost the Bus2Price to Bus5Price of Constants, as in
+		// BuyBus.
 		if(BusSelection.BusIndex ==0){
 			DeactivateButtons();
 
@@ -49,7 +49,7 @@ public class BusPurchaseController : MonoBehaviour {
 				DeactivateButtons();
 			}else{
 				ActivateButtons();
-				busPrice.text=600.ToString();
+				busPrice.text=Constants.Bus2Price.ToString();
 			}
 
 		}else if(BusSelection.BusIndex ==2){
@@ -57,21 +57,21 @@ public class BusPurchaseController : MonoBehaviour {
 				DeactivateButtons();
 			}else{
 				ActivateButtons();
-				busPrice.text=1500.ToString();
+				busPrice.text=Constants.Bus3Price.ToString();
 			}
 		}else if(BusSelection.BusIndex ==3){
 			if(MountainRideMemoryHandler.GetBus4Purchased().Contains("YES")){
 				DeactivateButtons();
 			}else{
 				ActivateButtons();
-				busPrice.text=3000.ToString();
+				busPrice.text=Constants.Bus4Price.ToString();
 			}
 		}else if(BusSelection.BusIndex ==4){
 			if(MountainRideMemoryHandler.GetBus5Purchased().Contains("YES")){
 				DeactivateButtons();
 			}else{
 				ActivateButtons();
-				busPrice.text=5000.ToString();
+				busPrice.text=Constants.Bus5Price.ToString();
 			}
 		}
 	
@@ -107,8 +107,8 @@ public class BusPurchaseController : MonoBehaviour {
 				
 			// Checks the cached balance, which Update refreshed from PlayerPrefs on the last
 			// frame.
-			if(playerCoins>=600){
-				playerCoins-=600;
+			if(playerCoins>=Constants.Bus2Price){
+				playerCoins-=Constants.Bus2Price;
 				MountainRideMemoryHandler.SetBus2Purchased("YES");
 				PlayerPrefs.SetInt("mountainRide_totalCoinsOfPlayer", playerCoins);
 
@@ -132,8 +132,8 @@ public class BusPurchaseController : MonoBehaviour {
 			}
 
 		}else if(BusSelection.BusIndex == 2){
-			if(playerCoins>=1500){
-				playerCoins-=1500;
+			if(playerCoins>=Constants.Bus3Price){
+				playerCoins-=Constants.Bus3Price;
 				MountainRideMemoryHandler.SetBus3Purchased("YES");
 				PlayerPrefs.SetInt("mountainRide_totalCoinsOfPlayer", playerCoins);
 
@@ -155,8 +155,8 @@ public class BusPurchaseController : MonoBehaviour {
 
 			}
 		}else if(BusSelection.BusIndex == 3){
-			if(playerCoins>=3000){
-				playerCoins-=3000;
+			if(playerCoins>=Constants.Bus4Price){
+				playerCoins-=Constants.Bus4Price;
 				MountainRideMemoryHandler.SetBus4Purchased("YES");
 				PlayerPrefs.SetInt("mountainRide_totalCoinsOfPlayer", playerCoins);
 
@@ -178,8 +178,8 @@ public class BusPurchaseController : MonoBehaviour {
 
 			}
 		}else if(BusSelection.BusIndex == 4){
-			if(playerCoins>=5000){
-				playerCoins-=5000;
+			if(playerCoins>=Constants.Bus5Price){
+				playerCoins-=Constants.Bus5Price;
 				MountainRideMemoryHandler.SetBus5Purchased("YES");
 				PlayerPrefs.SetInt("mountainRide_totalCoinsOfPlayer", playerCoins);
 

@@ -178,7 +178,7 @@ public class CameraLookAt : MonoBehaviour {
 		transform.localPosition = resetPosition;
 		
 		cameraParent.eulerAngles = resetRotation;
-		camera.fieldOfView = 60;
+		camera.fieldOfView = maxFieldOfView;
 		fieldOfView = camera.fieldOfView;
 		deltaChange_X = 0;
 		deltaChange_Y = 0;

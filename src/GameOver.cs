@@ -59,7 +59,7 @@ public class GameOver : MonoBehaviour {
 				CheckPoints.isCheckpointReached = false;
 				CPReset.oneHealth = false;
 				Ads.ShowInterstitial();
-				GameOverUI.transform.localScale = new Vector3(1,1,1);
+				GameOverUI.transform.localScale = Vector3.one;
 				Debug.Log("Rewarded Not Available");
 			}
 			
@@ -122,6 +122,6 @@ public class GameOver : MonoBehaviour {
 		CPReset.oneHealth = false;
 		Ads.ShowInterstitial();
 		RewardUI.SetActive(false);
-		GameOverUI.transform.localScale = new Vector3(1,1,1);
+		GameOverUI.transform.localScale = Vector3.one;
 	}
 }

@@ -22,7 +22,7 @@ public class LevelComplete : MonoBehaviour
         {
             UI = GameObject.Find("UI");
 
-            levelCompleteUI.transform.localScale = new Vector3(1f, 1f, 1f);
+            levelCompleteUI.transform.localScale = Vector3.one;
 
             // Unlocking only moves forward and stays below 10. Finishing index 3 stores 4, unless
             // the stored progress is already 4 or more.
