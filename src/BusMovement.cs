@@ -241,9 +241,7 @@ public class BusMovement : MonoBehaviour {
 
 		// Pitch is speed relative to third gear's top speed, so it reaches 1 at that speed and
 		// goes above it in fourth gear.
-		float pitch=Mathf.Abs(CarSpeed)/gearMaxSpeed[2];
-
-		gameObject.GetComponent<AudioSource>().pitch = pitch;
+		gameObject.GetComponent<AudioSource>().pitch = Mathf.Abs(CarSpeed)/gearMaxSpeed[2];
 
 		
 	}
@@ -371,8 +369,7 @@ public class BusMovement : MonoBehaviour {
 		// Not clamped here: Mathf.Lerp clamps the factor to 0..1, so at or above maxSpeed the
 		// high-speed angle is used.
 		float speedFactor= CarSpeed/maxSpeed;
-		float steer= Mathf.Lerp(lowestSpeedSteerAngle, highSpeedSteerAngle, speedFactor);
-		return steer;
+		return Mathf.Lerp(lowestSpeedSteerAngle, highSpeedSteerAngle, speedFactor);
 	}
 
 	
@@ -469,8 +466,7 @@ public class BusMovement : MonoBehaviour {
 	//  Bus suspension control.......
 	//----------------------------------------------------------------
 	private  void TargetPosition(){					
-		JointSpring newSpring;
-		newSpring= new JointSpring();
+		JointSpring newSpring= new JointSpring();
 		newSpring.spring=WheelFL.suspensionSpring.spring;
 		newSpring.damper=WheelFL.suspensionSpring.damper;
 		// Target position rises from 0 at rest to 0.1 at 20 km/h and above, in either direction.

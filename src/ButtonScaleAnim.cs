@@ -51,7 +51,6 @@ public class ButtonScaleAnim : MonoBehaviour
 	/// so the speed depends on frame rate.
 	/// </summary>
 	void LateUpdate(){
-		float Scale = midScale * Mathf.Pow(ratio, Mathf.Sin(Time.time * rate));
 				
 		if(!isScalingUp){
 			

@@ -85,8 +85,7 @@ public class CameraLookAt : MonoBehaviour {
 					{					
 						// Both fingers are projected onto a plane 12 units in front of the camera,
 						// so their world-space distance can be compared from frame to frame.
-						Vector3 Point = camera.ScreenToWorldPoint(new Vector3(myTouch[i].position.x, myTouch[i].position.y, 12));
-						InitialScrollVector[i] = Point;
+						InitialScrollVector[i] = camera.ScreenToWorldPoint(new Vector3(myTouch[i].position.x, myTouch[i].position.y, 12));
 						CurrentScrollVector[i] = InitialScrollVector[i];
 						
 						Initial_VectorMagnitude = (InitialScrollVector[0] - InitialScrollVector[1]).magnitude;
@@ -94,8 +93,7 @@ public class CameraLookAt : MonoBehaviour {
 					}
 					else if(myTouch[i].phase == TouchPhase.Moved)
 					{
-						Vector3 Point = camera.ScreenToWorldPoint(new Vector3(myTouch[i].position.x, myTouch[i].position.y, 12));
-						CurrentScrollVector[i] = Point;
+						CurrentScrollVector[i] = camera.ScreenToWorldPoint(new Vector3(myTouch[i].position.x, myTouch[i].position.y, 12));
 						
 						Current_VectorMagnitude = (CurrentScrollVector[0] - CurrentScrollVector[1]).magnitude;
 						
@@ -111,8 +109,7 @@ public class CameraLookAt : MonoBehaviour {
 						
 						// The start points are re-based after each step, so the next delta is
 						// measured from this frame and not from the start of the pinch.
-						Point = camera.ScreenToWorldPoint(new Vector3(myTouch[i].position.x, myTouch[i].position.y, 12));
-						InitialScrollVector[i] = Point;
+						InitialScrollVector[i] = camera.ScreenToWorldPoint(new Vector3(myTouch[i].position.x, myTouch[i].position.y, 12));
 						CurrentScrollVector[i] = InitialScrollVector[i];
 						
 						Initial_VectorMagnitude = (InitialScrollVector[0] - InitialScrollVector[1]).magnitude;

@@ -59,7 +59,7 @@ public class CheckPoints : MonoBehaviour {
 
 				// Position and rotation are static, so they can still be read after this object is
 				// destroyed or the scene is reloaded.
-				CheckpointPosition = new Vector3(trigger.gameObject.transform.position.x,trigger.gameObject.transform.position.y,trigger.gameObject.transform.position.z);
+				CheckpointPosition = trigger.transform.position;
 
 				// For levels 7 to 10 (indices 6 to 9), the respawn faces opposite the trigger,
 				// hence the extra 180 degrees of yaw.
@@ -69,24 +69,24 @@ public class CheckPoints : MonoBehaviour {
 				}
 				else
 				{
-					CheckpointRotation = new Vector3(trigger.gameObject.transform.eulerAngles.x,trigger.gameObject.transform.eulerAngles.y,trigger.gameObject.transform.eulerAngles.z);
+					CheckpointRotation = trigger.transform.eulerAngles;
 				}
 				
 				isCheckpointReached = true;
 				
 				// Matched by substring of the language name. For a language not listed, the text
 				// keeps whatever it held before.
-				if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("English") == true) {
+				if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("English")) {
 					checkpointText.text = "Checkpoint Reached";
-				} else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("French") == true) {
+				} else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("French")) {
 					checkpointText.text = "Point de contrôle atteint";
-				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Italian") == true) {
+				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Italian")) {
 					checkpointText.text = "Il checkpoint è raggiunto";
-				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("German") == true) {
+				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("German")) {
 					checkpointText.text = "Checkpoint erreicht";
-				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Spanish") == true) {
+				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Spanish")) {
 					checkpointText.text = "Punto de control alcanzado";
-				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Portuguese") == true) {
+				}else if (Lean.LeanLocalization.Instance.CurrentLanguage.Contains ("Portuguese")) {
 					checkpointText.text = "Checagem alcançada";
 				}
 

@@ -94,7 +94,7 @@ public class ControlScript : MonoBehaviour {
 	void Update () {
 		// The steering wheel model is looked up by tag once and its rotation is zeroed.
 		if (steeringWheel == null) {
-			steeringWheel  = (GameObject) GameObject.FindGameObjectWithTag("SteeringWheel");
+			steeringWheel  = GameObject.FindGameObjectWithTag("SteeringWheel");
 			steeringWheel.transform.localRotation = Quaternion.Euler(0, 0, 0);
 
 		}
@@ -332,7 +332,6 @@ public class ControlScript : MonoBehaviour {
 		if(CanShiftGear)
 		{
 			Vector3 Point = camera.ScreenToWorldPoint(myTouch.position);
-			Point = new Vector3(Point.x, Point.y, reverseButton.position.z);
 			if(myTouch.fingerId == reverseButton_FingerID)
 				reverseButton.position = new Vector3(reverseButton.position.x, Point.y, reverseButton.position.z);
 		}
@@ -431,7 +430,6 @@ public class ControlScript : MonoBehaviour {
 		float time = 30f;
 		float elapsedTime = 0f;
 		// use these to make a smooth transition
-		Vector3 startingPosition = steeringWheel.transform.localPosition;
 		Quaternion startingRotation = steeringWheel.transform.localRotation;
 		Quaternion targetRotation = Quaternion.Euler(new Vector3(0, 0, 0));
 
@@ -451,7 +449,6 @@ public class ControlScript : MonoBehaviour {
 		float time = 30f;
 		float elapsedTime = 0f;
 		// use these to make a smooth transition
-		Vector3 startingPosition = steeringWheel.transform.localPosition;
 		Quaternion startingRotation = steeringWheel.transform.localRotation;
 		// Left is +25 degrees of yaw and right is -25.
 		Quaternion targetRotation = Quaternion.Euler(new Vector3(0, 25f, 0));
@@ -472,7 +469,6 @@ public class ControlScript : MonoBehaviour {
 		float time = 30f;
 		float elapsedTime = 0f;
 		// use these to make a smooth transition
-		Vector3 startingPosition = steeringWheel.transform.localPosition;
 		Quaternion startingRotation = steeringWheel.transform.localRotation;
 		Quaternion targetRotation = Quaternion.Euler(new Vector3(0, -25f, 0));
 
